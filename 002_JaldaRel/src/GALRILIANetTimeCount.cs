@@ -175,7 +175,7 @@ namespace JaldaRel
                     //record current dateTime
                     DateTime outTime = DateTime.Now;
                     //write out xml
-                    ServiceUtil.WriteOutXml(xml,inTime, outTime, logPath,logsw);
+                    ServiceUtil.ChangeNetXml(xml, outTime, (int)(outTime - inTime).TotalSeconds, logPath, logsw);
                 }
                
             }
