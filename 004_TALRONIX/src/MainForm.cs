@@ -943,6 +943,10 @@ namespace TALRONIX
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
+            // Auto-scaling (as under Mono) can move the frame pieces after OnResize placed them, so
+            // they are placed again from the final Width and Height.
+            ChangeBorderWidth(Width);
+            ChangeBorderHeight(Height);
             // Runs after base.OnLoad, so this position overrides the CenterScreen start position.
             // With XLocation and YLocation left at 0, the window opens at the top-left of the
             // screen.
