@@ -100,3 +100,70 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    /// <summary>
+    /// An SMTP server on localhost:2525 (the tests' App.config) that keeps what each mail session said.
+    /// </summary>
+    public sealed class MailServer : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 2525);
+        public readonly StringBuilder Said = new StringBuilder();
+
+        public MailServer()
+        {
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        void Serve()
+        {
+            try
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                using (StreamReader reader = new StreamReader(client.GetStream()))
+                using (StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    writer.WriteLine("220 localhost");
+                    string line;
+                    bool data = false;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        lock (Said) Said.AppendLine(line);
+                        if (data)
+                        {
+                            if (line == ".")
+                            {
+                                data = false;
+                                writer.WriteLine("250 ok");
+                            }
+                        }
+                        else if (line.StartsWith("DATA"))
+                        {
+                            data = true;
+                            writer.WriteLine("354 go on");
+                        }
+                        else if (line.StartsWith("QUIT"))
+                        {
+                            writer.WriteLine("221 bye");
+                            return;
+                        }
+                        else
+                        {
+                            writer.WriteLine("250 ok");
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+        }
+    }
+}

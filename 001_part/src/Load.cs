@@ -10,6 +10,9 @@ using System.Net.Sockets;
 using System.Threading;
 using Microsoft.Win32;
 using System.ServiceProcess;
+using JaldaRel;
+using SmallLook;
+using TALRONIX;
 
 namespace 上网时间
 {

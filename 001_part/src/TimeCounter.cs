@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Windows.Forms;
 using System.Threading;
+using JaldaRel;
+using SmallLook;
 
 namespace 上网时间
 {
