@@ -113,7 +113,6 @@ namespace 上网时间
             // 
             // timer1
             // 
-            this.timer1.Enabled = true;
             this.timer1.Interval = 3000;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 

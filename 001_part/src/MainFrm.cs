@@ -21,6 +21,8 @@ namespace 上网时间
         /// the pop-up on the first check.
         /// </summary>
         private bool isNet = false;
+        //数据文件能否读取,ShowNetMessage也读取它
+        private bool readable = true;
 
         //负责处理网络检查结果
         private delegate void LinkCheckedDelegate(bool linked);
@@ -31,6 +33,8 @@ namespace 上网时间
             InitializeComponent();
             cbView.SelectedIndex = 0;
             RefreshFigures();
+            // Started once the first figures are in, so no tick runs while they are read.
+            timer1.Start();
         }
 
         /// <summary>
@@ -41,11 +45,13 @@ namespace 上网时间
             try
             {
                 label1.Text = "今日上网时长：" + TimeCounter.CountToday(logPath);
+                readable = true;
             }
             catch (Exception)
             {
                 // CountToday loads the file outside its own try.
                 label1.Text = "今日上网时长：读取信息失败";
+                readable = false;
             }
             label2.Text = "上次上网时长：" + TimeCounter.CountLast(logPath);
             int second = TimeCounter.CounterTodayComputerTime(logPath);
@@ -105,11 +111,9 @@ namespace 上网时间
 
         private void timer1_Tick(object sender, EventArgs e)
         {
-            // Stopped until the link check is back, so a slow check or a message box does not
-            // stack ticks.
+            // Stopped until the link check is back, so a slow check does not stack ticks.
             timer1.Stop();
             RefreshFigures();
-            FillList();
             // The link check blocks while it connects, so it runs off the UI thread.
             ThreadPool.QueueUserWorkItem(delegate(object obj)
             {
@@ -126,7 +130,11 @@ namespace 上网时间
             if (linked != isNet)
             {
                 isNet = linked;
-                new ShowNetMessage(linked ? "link" : "unlink").Show();
+                // The pop-up reads the data file in its constructor too.
+                if (readable)
+                {
+                    new ShowNetMessage(linked ? "link" : "unlink").Show();
+                }
             }
             timer1.Start();
         }
