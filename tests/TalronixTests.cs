@@ -23,6 +23,10 @@ namespace Tests
         {
             using (MainForm form = new MainForm())
             {
+                // Shown after auto-scaling changed the designed size.
+                form.Show();
+                Assert.Equal(form.Width - 57, Part(form, "btclose").Left);
+                Assert.Equal(form.Height - 37, Part(form, "panelb").Top);
                 form.BorderWidth = 500;
                 form.BorderHeight = 400;
                 Assert.Equal(form.Width - 57, Part(form, "btclose").Left);
