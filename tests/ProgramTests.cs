@@ -26,7 +26,7 @@ namespace Tests
 
         static void Call(object target, string name, params object[] args)
         {
-            typeof(Load).Assembly.GetType("上网时间." + (target as Type ?? target.GetType()).Name).GetMethod(name, Private).Invoke(target is Type ? null : target, args);
+            (target as Type ?? target.GetType()).GetMethod(name, Private).Invoke(target is Type ? null : target, args);
         }
 
         /// <summary>
@@ -207,7 +207,8 @@ namespace Tests
         {
             TodayFile();
             DateTime now = DateTime.Now;
-            DateTime start = DateTime.Parse(SmallLookTests.Item(0).Split('>')[2].Split('<')[0]);
+            // The items' start, as the data file holds it (whole seconds).
+            DateTime start = DateTime.Parse(SmallLookTests.Today.ToString());
             using (Load load = new Load())
             using (MainFrm main = new MainFrm(load))
             {
@@ -246,7 +247,7 @@ namespace Tests
             link.Show();
             Pump(() => titles.Count > 0, 5);
             Assert.Equal(Screen.PrimaryScreen.WorkingArea.Bottom - link.Height, link.Top);
-            typeof(ShowNetMessage).GetMethod("btclose_Click", Private).Invoke(link, new object[] { null, null });
+            Call(link, "btclose_Click", null, null);
             Assert.False(link.Visible);
             Pump(() => link.IsDisposed, 15);
             // The first title, 5 s, is the designer's own.

@@ -8,7 +8,7 @@ namespace Tests
 {
     public class SmallLookTests : InTempFolder
     {
-        static readonly DateTime Today = DateTime.Now;
+        internal static readonly DateTime Today = DateTime.Now;
 
         // A closed item of the given length; -1 gives an open one, without out and sum.
         internal static string Item(int sum)
