@@ -247,6 +247,7 @@ namespace Tests
             link.Show();
             Pump(() => titles.Count > 0, 5);
             Assert.Equal(Screen.PrimaryScreen.WorkingArea.Bottom - link.Height, link.Top);
+            Assert.Equal(Screen.PrimaryScreen.WorkingArea.Right - link.Width, link.Left);
             Call(link, "btclose_Click", null, null);
             Assert.False(link.Visible);
             Pump(() => link.IsDisposed, 15);

@@ -70,6 +70,7 @@ namespace 上网时间
             this.NeedMix = false;
             this.ShowInTaskbar = false;
             this.SizeAble = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "ShowNetMessage";
             this.Shown += new System.EventHandler(this.ShowNetMessage_Shown);
             this.panelm.ResumeLayout(false);
