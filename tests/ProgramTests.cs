@@ -223,8 +223,8 @@ namespace Tests
                 view.SelectedIndex = 1;
                 Assert.Equal(new[] { new[] { now.Day + "日", "0.50小时" } }, rows());
                 view.SelectedIndex = 2;
-                // Today's month leaves out today's last item, as GetMonthHourList does.
-                Assert.Equal(new[] { new[] { "2024年3月", "2.00小时" }, new[] { now.Year + "年" + now.Month + "月", "0.17小时" } }, rows());
+                // Today's closed last item counts in its month as in its day and year.
+                Assert.Equal(new[] { new[] { "2024年3月", "2.00小时" }, new[] { now.Year + "年" + now.Month + "月", "0.50小时" } }, rows());
                 view.SelectedIndex = 3;
                 Assert.Equal(new[] { new[] { "2024年", "2.00小时" }, new[] { now.Year + "年", "0.50小时" } }, rows());
             }

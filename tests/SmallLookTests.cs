@@ -41,6 +41,18 @@ namespace Tests
             Assert.Equal(3785, TimeCounter.CountTodaySecond(file));
             Assert.Equal(new List<double> { 1, 3725 / 60.0 }, TimeCounter.GetTodayList(file));
             Assert.Equal(sums.Length, TimeCounter.GetTodayEveryFirstIn(file).Count);
+            Assert.Equal(new List<double> { 60 / 3600.0 + 3725 / 3600.0 }, TimeCounter.GetMonthHourList(file));
+        }
+
+        [Fact]
+        public void WithNoItemTodayTheLastDaysLastSessionIsTheLastAndNoneIsTodays()
+        {
+            DateTime yesterday = Today.AddDays(-1);
+            string file = Write(Day(yesterday.Year, yesterday.Month, yesterday.Day, 600, 1200));
+            Assert.Null(TimeCounter.CountToday(file));
+            Assert.Null(上网时间.TimeCounter.CountToday(file));
+            Assert.Equal("0时20分0秒", TimeCounter.CountLast(file));
+            Assert.Equal("0时20分0秒", 上网时间.TimeCounter.CountLast(file));
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace 上网时间
                 else
                 {
                     //最后一个节点还没有接收到时间,只统计到上一个节点
-                    query = "//year[last()]/month[last()]/day[last()]/item";
+                    query = "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item";
                     nodelist = XmlHelper.QueryNodePathList(xml, query);
                     if (nodelist.Count != 0)
                     {
@@ -227,7 +227,7 @@ namespace 上网时间
             try
             {
                 xml.Load(logPath);
-                if (XmlHelper.QueryNodeExist(xml, "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item[last()]/out"))
+                if (XmlHelper.QueryNodeExist(xml, "//year[last()]/month[last()]/day[last()]/item[last()]/out"))
                 {
                     // The session is taken from the last item. When that item is closed, its own
                     // length is the last session.
@@ -297,10 +297,9 @@ namespace 上网时间
                             string dayNum = daylist[m].Attributes[0].Value;
                             //得到这一天的所有节点
                             XmlNodeList itemlist = XmlHelper.QueryNodePathList(xml, "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + dayNum + "']/item");
-                            // For today, the last item is left out without checking for out, on
-                            // the assumption that it is still open. On other days every item is
-                            // summed.
-                            if ((year == DateTime.Now.Year.ToString()) && (month == DateTime.Now.Month.ToString()) && (dayNum == DateTime.Now.Day.ToString()))
+                            // For today, the last item is left out while it has no out, as it is
+                            // still open. On other days every item is summed.
+                            if ((year == DateTime.Now.Year.ToString()) && (month == DateTime.Now.Month.ToString()) && (dayNum == DateTime.Now.Day.ToString()) && !XmlHelper.QueryNodeExist(xml, "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + dayNum + "']/item[last()]/out"))
                             {
                                 for (int n = 0; n < itemlist.Count - 1; n++)
                                 {

@@ -13,7 +13,7 @@ namespace SmallLook
         //返回当天结束时的时间 默认项
         public static String CountToday(String logPath)
         {
-            // Stays null if the last day holds no items, so callers must handle a null result.
+            // Stays null if today holds no items, so callers must handle a null result.
             String time = null;
             int second = 0;
             //计算今天处于哪年哪月哪天
@@ -55,7 +55,7 @@ namespace SmallLook
 
                 else // 如果最后一次结束在第二天
                 {
-                    path = "//year[last()]/month[last()]/day[last()]/item";
+                    path = "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item";
                     XmlNodeList list = XmlHelper.QueryNodePathList(xml, path);
                     if (list.Count != 0)
                     {
@@ -236,8 +236,8 @@ namespace SmallLook
             try
             {
                 xml.Load(logPath);
-                //如果最后一次记录在今天
-                if (XmlHelper.QueryNodeExist(xml, "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item[last()]/out"))
+                //如果最后一次记录已结束
+                if (XmlHelper.QueryNodeExist(xml, "//year[last()]/month[last()]/day[last()]/item[last()]/out"))
                 {
                     // The path already selects a single item, so the last entry of the result is
                     // that item.
@@ -314,9 +314,9 @@ namespace SmallLook
                         {
                             String day = days[k].Attributes[0].Value;
                             XmlNodeList items = XmlHelper.QueryNodePathList(xml, "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item");
-                            // For today's date the last item is always skipped, on the assumption
-                            // that the current session is still open.
-                            if (year == DateTime.Now.Year.ToString() && month == DateTime.Now.Month.ToString() && day == DateTime.Now.Day.ToString())
+                            // For today's date the last item is skipped while it has no out, as
+                            // the current session is still open.
+                            if (year == DateTime.Now.Year.ToString() && month == DateTime.Now.Month.ToString() && day == DateTime.Now.Day.ToString() && !XmlHelper.QueryNodeExist(xml, "//year[@value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item[last()]/out"))
                             {
                                 for (int n = 0; n < items.Count - 1; n++)
                                 {
