@@ -16,11 +16,13 @@ namespace JaldaRel
 
         private string logPath = "c:\\windows\\system32\\JaldaRelData.xml";
         /// <summary>
-        /// Time of the current connection start. OnStop reads it too, so it is shared with the
-        /// polling thread.
+        /// Time of the current connection start, the default while none is recorded. OnStop reads
+        /// it too, so it is shared with the polling thread.
         /// </summary>
         private DateTime inTime = new DateTime();
         private DateTime start;
+        // Held by each tick of the polling thread, so OnStop stops it between ticks.
+        private readonly object tick = new object();
 
         public GALRILIANetTimeCount()
         {
@@ -70,6 +72,7 @@ namespace JaldaRel
                 // Each tick takes one second plus the time IsNetLinked spends connecting.
                 Thread.Sleep(1000);
                 //打开log文件
+                lock (tick)
                 using (StreamWriter logsw = new StreamWriter("c:\\windows\\system32\\GALRILIAServiceLog.txt", true))
                 {
                     if (ServiceUtil.IsNetLinked())
@@ -111,6 +114,7 @@ namespace JaldaRel
                             int sum = (int)(outTime - inTime).TotalSeconds;
                             // Final update of the open item with the moment the drop was seen.
                             ServiceUtil.ChangeNetXml(xml, outTime, sum, logPath, logsw);
+                            inTime = new DateTime();
                         }
                     }
                 }
@@ -149,11 +153,17 @@ namespace JaldaRel
         }
 
         /// <summary>
-        /// Completes the open connection if the link is still up, then closes the day's startinfo.
-        /// This works on a freshly loaded document, independent of the polling thread's copy.
+        /// Stops the polling thread, completes the connection it recorded if the link is still up,
+        /// then closes the day's startinfo. This works on a freshly loaded document, so the thread's
+        /// copy is not saved over it.
         /// </summary>
         protected override void OnStop()
         {
+            lock (tick)
+            {
+                _countThread.Abort();
+            }
+            _countThread.Join();
             XmlDocument xml;
 
             if (File.Exists(logPath))
@@ -167,7 +177,7 @@ namespace JaldaRel
                 xml.Save(logPath);
             }
             //if net is connect
-            if (ServiceUtil.IsNetLinked())
+            if (ServiceUtil.IsNetLinked() && inTime != new DateTime())
             {
                 using (StreamWriter logsw = new StreamWriter("c:\\windows\\system32\\GALRILIAServiceLog.txt", true))
                 {
@@ -180,8 +190,6 @@ namespace JaldaRel
                
             }
             ServiceUtil.WriteEndXml(xml,start, DateTime.Now, logPath);
-
-            _countThread.Abort();
         }
         /// <summary>
         /// Records the end time on system shutdown. Unlike OnStop, it does not close the open
