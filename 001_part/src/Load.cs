@@ -321,15 +321,17 @@ namespace 上网时间
                 //改一下请求头，伪装成浏览器的请求
                 httpWebRequest.UserAgent = "Mozilla/5.0 (Windows; U; Windows NT 5.1; en-US) AppleWebKit/533.2 (KHTML, like Gecko) Chrome/5.0.342.9 Safari/533.2 ChromePlus/1.3.9.0";
 
-                HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                Stream stream = httpWebResponse.GetResponseStream();
-                // The response is decoded with the encoding passed in by the caller rather than
-                // one taken from the response headers.
-                StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding(encodingname));
+                using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                {
+                    Stream stream = httpWebResponse.GetResponseStream();
+                    // The response is decoded with the encoding passed in by the caller rather than
+                    // one taken from the response headers.
+                    StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding(encodingname));
 
-                string content = streamReader.ReadToEnd();
-                streamReader.Close();
-                return content;
+                    string content = streamReader.ReadToEnd();
+                    streamReader.Close();
+                    return content;
+                }
             }
             catch (Exception)
             {
@@ -359,14 +361,17 @@ namespace 上网时间
         {
             try
             {
-                Socket linkTest = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                IAsyncResult iar = linkTest.BeginConnect("www.baidu.com", 80, new AsyncCallback(AscIsLinked), linkTest);
-                // Waits up to 1000 ms. After a timeout IsCompleted is false, so the method returns
-                // false.
-                iar.AsyncWaitHandle.WaitOne(1000);
+                using (Socket linkTest = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    IAsyncResult iar = linkTest.BeginConnect("www.baidu.com", 80, new AsyncCallback(AscIsLinked), linkTest);
+                    // Waits up to 1000 ms. After a timeout IsCompleted is false, so the method returns
+                    // false.
+                    iar.AsyncWaitHandle.WaitOne(1000);
 
-                if (iar.IsCompleted) return true;
-                return false;
+                    // A finished attempt that failed leaves the socket unconnected.
+                    if (iar.IsCompleted) return linkTest.Connected;
+                    return false;
+                }
             }
             catch (Exception)
             {
@@ -380,7 +385,7 @@ namespace 上网时间
             try
             {
                 // EndConnect is required to finish the async connect, and its failure is ignored
-                // here. A finished attempt counts as linked even if it failed.
+                // here; IsNetLinked reads the outcome from Connected.
                 linkTest.EndConnect(ar);
             }
             catch(Exception)

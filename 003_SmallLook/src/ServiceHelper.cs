@@ -23,9 +23,11 @@ namespace SmallLook
             {
                 // Any failure to resolve or connect is reported as no network, so this returns
                 // false rather than throwing when offline.
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                socket.Connect("www.baidu.com", 80);
-                return true;
+                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    socket.Connect("www.baidu.com", 80);
+                    return true;
+                }
             }
             catch (Exception)
             {
