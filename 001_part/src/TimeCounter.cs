@@ -218,9 +218,6 @@ namespace 上网时间
         {
             string result = null;
             int seconds = 0;
-            string year = DateTime.Now.Year.ToString();
-            string month = DateTime.Now.Month.ToString();
-            string day = DateTime.Now.Day.ToString();
             string query;
             XmlDocument xml = new XmlDocument();
             XmlNodeList nodelist;

@@ -226,10 +226,6 @@ namespace SmallLook
 
             String time = null;
             int second = 0;
-            //计算今天处于哪年哪月哪天
-            String year = DateTime.Now.Year.ToString();
-            String month = DateTime.Now.Month.ToString();
-            String day = DateTime.Now.Day.ToString();
 
             String path;
             XmlDocument xml = new XmlDocument();
