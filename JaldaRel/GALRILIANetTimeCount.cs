@@ -14,7 +14,7 @@ namespace JaldaRel
         /// </summary>
         Thread _countThread = null;
 
-        private string logPath = "c:\\windows\\system32\\JaldaRelData.xml";
+        private string dataPath = "c:\\windows\\system32\\JaldaRelData.xml";
         /// <summary>
         /// Time of the current connection start, the default while none is recorded. OnStop reads
         /// it too, so it is shared with the polling thread.
@@ -44,13 +44,13 @@ namespace JaldaRel
             using (StreamWriter logsw = new StreamWriter("c:\\windows\\system32\\GALRILIAServiceLog.txt", true))
             {
                 //如果data文件存在 则加载它 否则创建它
-                if (File.Exists(logPath))
+                if (File.Exists(dataPath))
                 {
                     xml = new XmlDocument();
 
                     try
                     {
-                        xml.Load(logPath);
+                        xml.Load(dataPath);
 
                         logsw.WriteLine(System.DateTime.Now.ToString() + "\t数据文件加载成功");
                     }
@@ -61,7 +61,7 @@ namespace JaldaRel
                 else
                 {
                     xml = XmlHelper.CreateXml("JaldaRel");
-                    xml.Save(logPath);
+                    xml.Save(dataPath);
 
                     logsw.WriteLine(System.DateTime.Now.ToString() + "\t数据文件不存在，重新创建成功");
                 }
@@ -86,7 +86,7 @@ namespace JaldaRel
                             isNet = 1;
                             inTime = DateTime.Now;
                             //write in xml
-                            ServiceUtil.WriteInOutXml(xml, inTime, logPath,logsw);
+                            ServiceUtil.WriteInOutXml(xml, inTime, dataPath,logsw);
                         }
                         else
                         {
@@ -98,7 +98,7 @@ namespace JaldaRel
                             if (sum % 5 == 0)
                             {
                                 //write out xml
-                                ServiceUtil.ChangeNetXml(xml, outTime, sum, logPath, logsw);
+                                ServiceUtil.ChangeNetXml(xml, outTime, sum, dataPath, logsw);
                             }                           
                         }
                     }
@@ -113,7 +113,7 @@ namespace JaldaRel
                             outTime = DateTime.Now;
                             int sum = (int)(outTime - inTime).TotalSeconds;
                             // Final update of the open item with the moment the drop was seen.
-                            ServiceUtil.ChangeNetXml(xml, outTime, sum, logPath, logsw);
+                            ServiceUtil.ChangeNetXml(xml, outTime, sum, dataPath, logsw);
                             inTime = new DateTime();
                         }
                     }
@@ -130,22 +130,22 @@ namespace JaldaRel
             //load or create xml
             XmlDocument xml;
 
-            if (File.Exists(logPath))
+            if (File.Exists(dataPath))
             {
                 xml = new XmlDocument();
-                xml.Load(logPath);
+                xml.Load(dataPath);
             }
             else
             {
                 xml = XmlHelper.CreateXml("JaldaRel");
-                xml.Save(logPath);
+                xml.Save(dataPath);
             }
             
             start = System.DateTime.Now;
 
             using (StreamWriter logsw = new StreamWriter("c:\\windows\\system32\\GALRILIAServiceLog.txt", true))
             {
-                ServiceUtil.WriteStartXml(xml, start, logPath,logsw);
+                ServiceUtil.WriteStartXml(xml, start, dataPath,logsw);
             }
 
             _countThread = new Thread(new ThreadStart(DoCount));
@@ -166,15 +166,15 @@ namespace JaldaRel
             _countThread.Join();
             XmlDocument xml;
 
-            if (File.Exists(logPath))
+            if (File.Exists(dataPath))
             {
                 xml = new XmlDocument();
-                xml.Load(logPath);
+                xml.Load(dataPath);
             }
             else
             {
                 xml = XmlHelper.CreateXml("JaldaRel");
-                xml.Save(logPath);
+                xml.Save(dataPath);
             }
             //if net is connect
             if (ServiceUtil.IsNetLinked() && inTime != new DateTime())
@@ -185,11 +185,11 @@ namespace JaldaRel
                     //record current dateTime
                     DateTime outTime = DateTime.Now;
                     //write out xml
-                    ServiceUtil.ChangeNetXml(xml, outTime, (int)(outTime - inTime).TotalSeconds, logPath, logsw);
+                    ServiceUtil.ChangeNetXml(xml, outTime, (int)(outTime - inTime).TotalSeconds, dataPath, logsw);
                 }
                
             }
-            ServiceUtil.WriteEndXml(xml,start, DateTime.Now, logPath);
+            ServiceUtil.WriteEndXml(xml,start, DateTime.Now, dataPath);
         }
         /// <summary>
         /// Records the end time on system shutdown. Unlike OnStop, it does not close the open
@@ -198,18 +198,18 @@ namespace JaldaRel
         protected override void OnShutdown()
         {
             XmlDocument xml;
-            if (File.Exists(logPath))
+            if (File.Exists(dataPath))
             {
                 xml = new XmlDocument();
-                xml.Load(logPath);
+                xml.Load(dataPath);
             }
             else
             {
                 xml = XmlHelper.CreateXml("JaldaRel");
-                xml.Save(logPath);
+                xml.Save(dataPath);
             }
 
-            ServiceUtil.WriteEndXml(xml,start, System.DateTime.Now, logPath);
+            ServiceUtil.WriteEndXml(xml,start, System.DateTime.Now, dataPath);
 
             base.OnShutdown();
         }

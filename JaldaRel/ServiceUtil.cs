@@ -28,7 +28,7 @@ namespace JaldaRel
         /// if absent, and stores inTime as its "in" child. The path uses the current clock, not
         /// inTime, so an item is filed under the day it is written.
         /// </summary>
-        public static void WriteInXml(XmlDocument xml, DateTime inTime, string logPath,StreamWriter sw)
+        public static void WriteInXml(XmlDocument xml, DateTime inTime, string dataPath,StreamWriter sw)
         {
             // Month and day are not zero-padded, e.g. March 5 gives month "3" and day "5", so
             // lookups must use the same unpadded form.
@@ -67,7 +67,7 @@ namespace JaldaRel
 
                 // The whole document is saved after each change, so the file on disk reflects
                 // every recorded event.
-                xml.Save(logPath);
+                xml.Save(dataPath);
                 sw.WriteLine(System.DateTime.Now.ToString() + "\t写入联网数据成功!");
             }
             catch (Exception ex)
@@ -80,7 +80,7 @@ namespace JaldaRel
         /// Adds "out" and "sum" to the last item of today. Any caller must have created that item
         /// first; if today has no item the path selects nothing and AddElement adds nothing.
         /// </summary>
-        public static void WriteOutXml(XmlDocument xml, DateTime inTime,DateTime outTime, string logPath,StreamWriter sw)
+        public static void WriteOutXml(XmlDocument xml, DateTime inTime,DateTime outTime, string dataPath,StreamWriter sw)
         {
 
             string year = System.DateTime.Now.Year.ToString();
@@ -114,7 +114,7 @@ namespace JaldaRel
                 // Sum is whole seconds, truncated, e.g. 00:00:10 to 00:02:05.9 gives 125.
                 XmlHelper.AddElement(xml, xmlNodePath + "[last()]", "sum", ((int)ts.TotalSeconds).ToString());
 
-                xml.Save(logPath);
+                xml.Save(dataPath);
                 sw.WriteLine(System.DateTime.Now.ToString() + "\t写入断网数据成功!");
             }
             catch (Exception ex)
@@ -127,7 +127,7 @@ namespace JaldaRel
         /// Rewrites the last item of today in place. It relies on the item's child order being in,
         /// out, sum as written by WriteInOutXml: index 1 is "out" and the last child is "sum".
         /// </summary>
-        public static void ChangeNetXml(XmlDocument xml, DateTime outTime, int sum, string logPath,StreamWriter sw)
+        public static void ChangeNetXml(XmlDocument xml, DateTime outTime, int sum, string dataPath,StreamWriter sw)
         {
             string year = System.DateTime.Now.Year.ToString();
             string month = System.DateTime.Now.Month.ToString();
@@ -144,7 +144,7 @@ namespace JaldaRel
                 //duration now out
                 node.LastChild.InnerText = sum.ToString();
 
-                xml.Save(logPath);
+                xml.Save(dataPath);
             }
             catch (Exception ex)
             {
@@ -155,17 +155,17 @@ namespace JaldaRel
         /// Writes in, out and sum right away with out set to now. An open connection therefore
         /// always has a complete item that ChangeNetXml can later overwrite.
         /// </summary>
-        public static void WriteInOutXml(XmlDocument xml, DateTime inTime, string logPath, StreamWriter sw)
+        public static void WriteInOutXml(XmlDocument xml, DateTime inTime, string dataPath, StreamWriter sw)
         {
-            WriteInXml(xml, inTime, logPath,sw);
-            WriteOutXml(xml, inTime, DateTime.Now, logPath,sw);
+            WriteInXml(xml, inTime, dataPath,sw);
+            WriteOutXml(xml, inTime, DateTime.Now, dataPath,sw);
         }
 
         /// <summary>
         /// Each call adds a new startinfo node, so several service starts on one day give several
         /// startinfo entries.
         /// </summary>
-        public static void WriteStartXml(XmlDocument xml, DateTime start, string logPath,StreamWriter sw)
+        public static void WriteStartXml(XmlDocument xml, DateTime start, string dataPath,StreamWriter sw)
         {
             string year = System.DateTime.Now.Year.ToString();
             string month = System.DateTime.Now.Month.ToString();
@@ -200,7 +200,7 @@ namespace JaldaRel
                 XmlHelper.AddElement(xml, xmlNodePath + "[last()]", "start", start.ToString());
 
 
-                xml.Save(logPath);
+                xml.Save(dataPath);
                 sw.WriteLine("写入开机时间成功：" + start.ToString());
             }
             catch (Exception ex)
@@ -213,7 +213,7 @@ namespace JaldaRel
         /// Completes the last startinfo of today with "end" and "sum" in seconds. If the service
         /// started on an earlier day, today has no startinfo and nothing is added.
         /// </summary>
-        public static void WriteEndXml(XmlDocument xml, DateTime start, DateTime end,string logPath)
+        public static void WriteEndXml(XmlDocument xml, DateTime start, DateTime end,string dataPath)
         {
 
             string year = System.DateTime.Now.Year.ToString();
@@ -249,7 +249,7 @@ namespace JaldaRel
                 XmlHelper.AddElement(xml, xmlNodePath + "[last()]", "sum", ((int)ts.TotalSeconds).ToString());
 
 
-                xml.Save(logPath);
+                xml.Save(dataPath);
             }
             catch (Exception ex)
             {

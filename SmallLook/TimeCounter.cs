@@ -11,7 +11,7 @@ namespace SmallLook
     {
 
         //返回当天结束时的时间 默认项
-        public static String CountToday(String logPath)
+        public static String CountToday(String dataPath)
         {
             // Stays null if today holds no items, so callers must handle a null result.
             String time = null;
@@ -23,9 +23,9 @@ namespace SmallLook
 
             String path = null;
             XmlDocument xml = new XmlDocument();
-            // Load sits outside the try, so a missing or malformed log file throws to the caller
+            // Load sits outside the try, so a missing or malformed data file throws to the caller
             // instead of returning null.
-            xml.Load(logPath);
+            xml.Load(dataPath);
             try
             {
                 //如果最后一次记录在今天
@@ -86,7 +86,7 @@ namespace SmallLook
         }
 
         //返回当天每次使用的分钟数列表
-        public static List<double> GetTodayList(String logPath)
+        public static List<double> GetTodayList(String dataPath)
         {
             List<double> list = new List<double>();
             //计算今天处于哪年哪月哪天
@@ -101,7 +101,7 @@ namespace SmallLook
 
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList nodeList = XmlHelper.QueryNodePathList(xml, path);
                 // Null here means no items were recorded today, as distinct from an empty list.
                 if (nodeList.Count == 0)//当天没有记录
@@ -139,7 +139,7 @@ namespace SmallLook
         }
 
         //获取当天每次开始的时间列表
-        public static List<String> GetTodayEveryFirstIn(String logPath)
+        public static List<String> GetTodayEveryFirstIn(String dataPath)
         {
             List<String> list = new List<String>();
             String year = DateTime.Now.Year.ToString();
@@ -151,7 +151,7 @@ namespace SmallLook
 
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList nodeList = XmlHelper.QueryNodePathList(xml, path);
                 // Only a null node list returns null; with no items today, the result is an empty
                 // list.
@@ -176,7 +176,7 @@ namespace SmallLook
         }
 
         //计算当天使用多少秒
-        public static int CountTodaySecond(String logPath)
+        public static int CountTodaySecond(String dataPath)
         {
             // Any failure returns 0, which callers cannot tell apart from a day with no use.
             try
@@ -189,7 +189,7 @@ namespace SmallLook
 
                 String path = "//year[@ value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item";
                 XmlDocument xml = new XmlDocument();
-                xml.Load(logPath);
+                xml.Load(dataPath);
 
                 // The total counts only finished sessions; an open last session adds nothing until
                 // it gets its out entry.
@@ -221,7 +221,7 @@ namespace SmallLook
         }
 
         //返回最后一次完整的记录
-        public static String CountLast(String logPath)
+        public static String CountLast(String dataPath)
         {
 
             String time = null;
@@ -231,7 +231,7 @@ namespace SmallLook
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 //如果最后一次记录已结束
                 if (XmlHelper.QueryNodeExist(xml, "//year[last()]/month[last()]/day[last()]/item[last()]/out"))
                 {
@@ -281,13 +281,13 @@ namespace SmallLook
         }
 
         //获取 每月对应已用时间 List<double>格式
-        public static List<double> GetMonthHourList(String logPath)
+        public static List<double> GetMonthHourList(String dataPath)
         {
             List<double> list = new List<double>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 // Results are grouped by year and then month in document order, so each entry
                 // lines up with the same index in GetMonthList.
                 XmlNodeList nodeList = XmlHelper.QueryNodeList(xml, "year");
@@ -341,13 +341,13 @@ namespace SmallLook
         }
 
         //获取 每月文字表示列表 List<String>格式
-        public static List<String> GetMonthList(String logPath)
+        public static List<String> GetMonthList(String dataPath)
         {
             List<String> list = new List<String>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 // Each label is built as year年month月, and the order must match GetMonthHourList so
                 // labels and values line up.
                 XmlNodeList nodeList = XmlHelper.QueryNodeList(xml, "year");
@@ -374,13 +374,13 @@ namespace SmallLook
         }
 
         //获取每年使用小时数
-        public static List<double> GetYearHourList(String logPath)
+        public static List<double> GetYearHourList(String dataPath)
         {
             List<double> list = new List<double>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList nodeList = XmlHelper.QueryNodeList(xml, "year");
                 // An empty year list returns null here, while GetYearList returns an empty list
                 // for the same file.
@@ -429,13 +429,13 @@ namespace SmallLook
         }
 
         //返回年份表示列表
-        public static List<String> GetYearList(String logPath)
+        public static List<String> GetYearList(String dataPath)
         {
             List<String> list = new List<String>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList nodeList = XmlHelper.QueryNodeList(xml, "year");
                 if (nodeList == null)
                     return null;
@@ -455,7 +455,7 @@ namespace SmallLook
         }
 
         //计算今日开机到目前为止的时间
-        public static int CounterTodayComputerTime(String logPath)
+        public static int CounterTodayComputerTime(String dataPath)
         {
             int second = 0;
             //计算今天处于哪年哪月哪天
@@ -468,7 +468,7 @@ namespace SmallLook
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList list = XmlHelper.QueryNodePathList(xml, path);
                 if (list.Count == 0)
                     return 0;
@@ -496,13 +496,13 @@ namespace SmallLook
 
 
         //获取指定年月每天使用小时月List
-        public static List<double> GetEverydayInMonth(String logPath, int year, int month)
+        public static List<double> GetEverydayInMonth(String dataPath, int year, int month)
         {
             List<double> list = new List<double>();
             XmlDocument xml = new XmlDocument();
             // Load is outside the try, so file errors throw from this method, while query errors
             // return null.
-            xml.Load(logPath);
+            xml.Load(dataPath);
             try
             {
                 // Year and month are turned into strings with no padding, so the file must store
@@ -541,13 +541,13 @@ namespace SmallLook
         }
 
         //获取当月每天日期信息 List<String>
-        public static List<String> GetEveryDayDateInMonth(String logPath, int year, int month)
+        public static List<String> GetEveryDayDateInMonth(String dataPath, int year, int month)
         {
             List<String> list = new List<String>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 // Days come in document order, one label per day element, matching the order used
                 // by GetEverydayInMonth.
                 XmlNodeList nodeList = XmlHelper.QueryNodePathList(xml, "//year[@value='" + year.ToString() + "']/month[@value='" + month.ToString() + "']/day");

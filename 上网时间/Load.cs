@@ -29,7 +29,7 @@ namespace 上网时间
         /// Same fixed path as the local in prepare() and the one ShowNetMessage reads; a change
         /// here must be made in all of them.
         /// </summary>
-        string logPath = @"c:\windows\system32\JaldaRelData.xml";
+        string dataPath = @"c:\windows\system32\JaldaRelData.xml";
 
         //负责改变Label的文本
         private ChangeTextDelegate changetext;
@@ -205,7 +205,7 @@ namespace 上网时间
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(logPath);
+                doc.Load(dataPath);
                 string xpath = "//item";
                 XmlNodeList list = XmlHelper.QueryNodePathList(doc, xpath);
                 if (list == null || list.Count == 0)
@@ -255,7 +255,7 @@ namespace 上网时间
                 } 
                 
                 // The file is written back whether or not anything was removed.
-                doc.Save(logPath);
+                doc.Save(dataPath);
                 if (isErr)
                 {
                     this.Invoke(changetext, "发现数据文件错误，已修正...");

@@ -15,7 +15,7 @@ namespace 上网时间
     {
         //隐藏的启动窗体,关闭主界面时关闭它以结束程序
         private Load load;
-        string logPath = @"c:\windows\system32\JaldaRelData.xml";
+        string dataPath = @"c:\windows\system32\JaldaRelData.xml";
         /// <summary>
         /// Starts as offline, as the service's state does, so a link already up at start shows
         /// the pop-up on the first check.
@@ -44,7 +44,7 @@ namespace 上网时间
         {
             try
             {
-                label1.Text = "今日上网时长：" + TimeCounter.CountToday(logPath);
+                label1.Text = "今日上网时长：" + TimeCounter.CountToday(dataPath);
                 readable = true;
             }
             catch (Exception)
@@ -53,8 +53,8 @@ namespace 上网时间
                 label1.Text = "今日上网时长：读取信息失败";
                 readable = false;
             }
-            label2.Text = "上次上网时长：" + TimeCounter.CountLast(logPath);
-            int second = TimeCounter.CounterTodayComputerTime(logPath);
+            label2.Text = "上次上网时长：" + TimeCounter.CountLast(dataPath);
+            int second = TimeCounter.CounterTodayComputerTime(dataPath);
             label3.Text = "今日开机时长：" + second / 3600 + "时" + second % 3600 / 60 + "分" + second % 60 + "秒";
         }
 
@@ -72,21 +72,21 @@ namespace 上网时间
                 switch (cbView.SelectedIndex)
                 {
                     case 0:
-                        names = TimeCounter.GetTodayEveryFirstIn(logPath);
-                        values = TimeCounter.GetTodayList(logPath);
+                        names = TimeCounter.GetTodayEveryFirstIn(dataPath);
+                        values = TimeCounter.GetTodayList(dataPath);
                         unit = "分钟";
                         break;
                     case 1:
-                        names = TimeCounter.GetEveryDayDateInMonth(logPath, now.Year, now.Month);
-                        values = TimeCounter.GetEverydayInMonth(logPath, now.Year, now.Month);
+                        names = TimeCounter.GetEveryDayDateInMonth(dataPath, now.Year, now.Month);
+                        values = TimeCounter.GetEverydayInMonth(dataPath, now.Year, now.Month);
                         break;
                     case 2:
-                        names = TimeCounter.GetMonthList(logPath);
-                        values = TimeCounter.GetMonthHourList(logPath);
+                        names = TimeCounter.GetMonthList(dataPath);
+                        values = TimeCounter.GetMonthHourList(dataPath);
                         break;
                     default:
-                        names = TimeCounter.GetYearList(logPath);
-                        values = TimeCounter.GetYearHourList(logPath);
+                        names = TimeCounter.GetYearList(dataPath);
+                        values = TimeCounter.GetYearHourList(dataPath);
                         break;
                 }
             }

@@ -21,7 +21,7 @@ namespace 上网时间
         /// "link" selects the two-line online view. Any other value shows only the last session.
         /// </summary>
         private string islink = null;
-        string logPath = @"c:\windows\system32\JaldaRelData.xml";
+        string dataPath = @"c:\windows\system32\JaldaRelData.xml";
 
         public ShowNetMessage(string islink)
         {
@@ -41,12 +41,12 @@ namespace 上网时间
             this.YLocation = workH;
             if (islink == "link")
             {
-                label1.Text = "今日上网时长：" + TimeCounter.CountToday(logPath);
-                label2.Text = "上次上网时长：" + TimeCounter.CountLast(logPath);
+                label1.Text = "今日上网时长：" + TimeCounter.CountToday(dataPath);
+                label2.Text = "上次上网时长：" + TimeCounter.CountLast(dataPath);
             }
             else
             {
-                label1.Text = "本次上网时间：" + TimeCounter.CountLast(logPath);
+                label1.Text = "本次上网时间：" + TimeCounter.CountLast(dataPath);
             }
             // Waits for the handle because the worker thread started from Shown calls Invoke, and
             // Invoke needs a created handle.

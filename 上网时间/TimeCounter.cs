@@ -13,7 +13,7 @@ namespace 上网时间
         /// <summary>
         /// 统计今天共上网多久
         /// </summary>
-        public static string CountToday(string logPath)
+        public static string CountToday(string dataPath)
         {
             string result = null;
             int seconds = 0;
@@ -22,9 +22,9 @@ namespace 上网时间
             string day = DateTime.Now.Day.ToString();
             string query;
             XmlDocument xml = new XmlDocument();
-            // The document is loaded before the try block, so a missing or malformed log file
+            // The document is loaded before the try block, so a missing or malformed data file
             // throws to the caller instead of returning null.
-            xml.Load(logPath);
+            xml.Load(dataPath);
             XmlNodeList nodelist;
             try
             {
@@ -75,7 +75,7 @@ namespace 上网时间
         /// <summary>
         /// 每一次今天上网的时间段数组
         /// </summary>
-        public static List<double> GetTodayList(string logPath)
+        public static List<double> GetTodayList(string dataPath)
         {
             List<double> list = new List<double>();
             string year = DateTime.Now.Year.ToString();
@@ -94,7 +94,7 @@ namespace 上网时间
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList nodelist = XmlHelper.QueryNodePathList(xml, query);
                 // A day with no items returns null rather than an empty list.
                 if (nodelist.Count == 0)
@@ -143,7 +143,7 @@ namespace 上网时间
         /// <summary>
         /// 每次打开上网的时间
         /// </summary>
-        public static List<string> GetTodayEveryFirstIn(string logPath)
+        public static List<string> GetTodayEveryFirstIn(string dataPath)
         {
             List<string> list = new List<string>();
             string year = DateTime.Now.Year.ToString();
@@ -153,7 +153,7 @@ namespace 上网时间
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList nodelist = XmlHelper.QueryNodePathList(xml, query);
                 if (nodelist == null)
                     return null;
@@ -176,7 +176,7 @@ namespace 上网时间
         /// <summary>
         /// 今天上网的总时间
         /// </summary>
-        public static int CountTodaySecond(string logPath)
+        public static int CountTodaySecond(string dataPath)
         {
             try
             {
@@ -186,7 +186,7 @@ namespace 上网时间
                 string day = DateTime.Now.Day.ToString();
                 string query = "//year[@ value='" + year + "']/month[@value='" + month + "']/day[@value='" + day + "']/item";
                 XmlDocument xml = new XmlDocument();
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList nodelist;
                 // This follows the same closed or open rule as CountToday, but it returns the raw
                 // number of seconds, and 0 on any failure.
@@ -214,7 +214,7 @@ namespace 上网时间
         /// <summary>
         /// 上次上网的时间
         /// </summary>
-        public static string CountLast(string logPath)
+        public static string CountLast(string dataPath)
         {
             string result = null;
             int seconds = 0;
@@ -223,7 +223,7 @@ namespace 上网时间
             XmlNodeList nodelist;
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 if (XmlHelper.QueryNodeExist(xml, "//year[last()]/month[last()]/day[last()]/item[last()]/out"))
                 {
                     // The session is taken from the last item. When that item is closed, its own
@@ -267,13 +267,13 @@ namespace 上网时间
         /// <summary>
         /// 每段月上网时间(小时)数组
         /// </summary>
-        public static List<double> GetMonthHourList(string logPath)
+        public static List<double> GetMonthHourList(string dataPath)
         {
             List<double> list = new List<double>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList yearlist = XmlHelper.QueryNodeList(xml, "year");
                 if (yearlist == null)
                     return null;
@@ -328,13 +328,13 @@ namespace 上网时间
         /// <summary>
         /// 得到月的集合
         /// </summary>
-        public static List<string> GetMonthList(string logPath)
+        public static List<string> GetMonthList(string dataPath)
         {
             List<string> list = new List<string>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList yearlist = XmlHelper.QueryNodeList(xml, "year");
                 if (yearlist == null)
                 {
@@ -364,13 +364,13 @@ namespace 上网时间
         /// <summary>
         /// 历年
         /// </summary>
-        public static List<double> GetYearHourList(string logPath)
+        public static List<double> GetYearHourList(string dataPath)
         {
             List<double> list = new List<double>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList yearlist = XmlHelper.QueryNodeList(xml, "year");
                 // Unlike the month and year label methods, an empty year list here also returns
                 // null.
@@ -426,13 +426,13 @@ namespace 上网时间
         /// <summary>
         /// 年集合
         /// </summary>
-        public static List<string> GetYearList(string logPath)
+        public static List<string> GetYearList(string dataPath)
         {
             List<string> list = new List<string>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 XmlNodeList yearlist = XmlHelper.QueryNodeList(xml, "year");
                 if (yearlist == null)
                 {
@@ -456,7 +456,7 @@ namespace 上网时间
         /// 截至时刻的电脑时长
         /// 总共的电脑时长,不是上网时间
         /// </summary>
-        public static int CounterTodayComputerTime(string logPath)
+        public static int CounterTodayComputerTime(string dataPath)
         {
             int totalSeconds = 0;
             string year = DateTime.Now.Year.ToString();
@@ -467,7 +467,7 @@ namespace 上网时间
             XmlNodeList nodelist;
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 nodelist = XmlHelper.QueryNodePathList(xml, query);
                 if (nodelist.Count == 0)
                     return 0;
@@ -490,12 +490,12 @@ namespace 上网时间
         /// <summary>
         /// 每个月的每一天上网时器时长数组
         /// </summary>
-        public static List<double> GetEverydayInMonth(string logPath, int year, int month)
+        public static List<double> GetEverydayInMonth(string dataPath, int year, int month)
         {
             List<double> everyDayInMonthTime = new List<double>();
             XmlDocument xml = new XmlDocument();
             // The load sits outside the try, so a file error throws instead of returning null.
-            xml.Load(logPath);
+            xml.Load(dataPath);
             try
             {
                 //得到这个月的天数
@@ -535,19 +535,19 @@ namespace 上网时间
         /// <summary>
         /// 每个月的每一天 的日期数组
         /// </summary>
-        public static List<string> GetEveryDayDateInMonth(string logPath, int year, int month)
+        public static List<string> GetEveryDayDateInMonth(string dataPath, int year, int month)
         {
             List<string> dateInMonth = new List<string>();
             XmlDocument xml = new XmlDocument();
             try
             {
-                xml.Load(logPath);
+                xml.Load(dataPath);
                 //得到这个月的天数
                 XmlNodeList daylist = XmlHelper.QueryNodePathList(xml, "//year[@value='" + year.ToString() + "']/month[@value='" + month.ToString() + "']/day");
                 for (int i = 0; i < daylist.Count; i++)
                 {
-                    // Only days that are present in the log are listed, so days without usage are
-                    // missing rather than shown as zero.
+                    // Only days that are present in the data file are listed, so days without usage
+                    // are missing rather than shown as zero.
                     string dayNum = daylist[i].Attributes[0].Value;
                     dateInMonth.Add(dayNum + "日");
                 }
