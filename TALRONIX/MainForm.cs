@@ -488,7 +488,7 @@ namespace TALRONIX
         }
 
         [Category("GALRILIASkinDll"), Description("是否需要最小化按钮")]
-        public bool NeedMix
+        public bool NeedMin
         {
             get
             {

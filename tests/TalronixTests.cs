@@ -60,14 +60,14 @@ namespace Tests
         }
 
         [Fact]
-        public void NeedMaxAndNeedMixMoveTheButtons()
+        public void NeedMaxAndNeedMinMoveTheButtons()
         {
             using (MainForm form = new MainForm())
             {
                 form.NeedMax = false;
                 Assert.Equal(-50, Part(form, "btmax").Top);
                 Assert.Equal(form.Width - 89, Part(form, "btmin").Left);
-                form.NeedMix = false;
+                form.NeedMin = false;
                 Assert.Equal(-50, Part(form, "btmin").Top);
                 form.NeedMax = true;
                 Assert.Equal(form.Width - 120, Part(form, "btmin").Left);

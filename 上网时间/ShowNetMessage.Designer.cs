@@ -67,7 +67,7 @@ namespace 上网时间
             this.Location = new System.Drawing.Point(0, 0);
             this.Name = "ShowNetMessage";
             this.NeedMax = false;
-            this.NeedMix = false;
+            this.NeedMin = false;
             this.ShowInTaskbar = false;
             this.SizeAble = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
