@@ -46,8 +46,8 @@ namespace TALRONIX
             ptbtr.BackgroundImage = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.bordertr.bmp")));
             // Pixels of the key colour (255, 0, 255) become transparent, so the rounded corners of
             // the frame bitmaps show through.
-            Bitmap temp = ptbtr.BackgroundImage as Bitmap;
-            temp.MakeTransparent(Color.FromArgb(255, 0, 255));
+            Bitmap temptr = ptbtr.BackgroundImage as Bitmap;
+            temptr.MakeTransparent(Color.FromArgb(255, 0, 255));
 
             ptbtl.BackgroundImage = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.bordertl.bmp")));
             Bitmap temptl = ptbtl.BackgroundImage as Bitmap;
@@ -59,8 +59,8 @@ namespace TALRONIX
             Bitmap tempbr = ptbbr.BackgroundImage as Bitmap;
             tempbr.MakeTransparent(Color.FromArgb(255, 0, 255));
             ptbml.BackgroundImage = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.borderml.bmp")));
-            Bitmap templ = ptbml.BackgroundImage as Bitmap;
-            templ.MakeTransparent(Color.FromArgb(255, 0, 255));
+            Bitmap tempml = ptbml.BackgroundImage as Bitmap;
+            tempml.MakeTransparent(Color.FromArgb(255, 0, 255));
             ptbmr.BackgroundImage = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.bordermr.bmp")));
             Bitmap tempmr = ptbmr.BackgroundImage as Bitmap;
             tempmr.MakeTransparent(Color.FromArgb(255, 0, 255));
@@ -70,38 +70,38 @@ namespace TALRONIX
             panelb.BackgroundImage = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.borderbm.bmp")));
 
             //关闭按钮
-            Bitmap temp4 = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.CloseBtn.bmp")));
-            temp4.MakeTransparent(Color.FromArgb(255, 0, 255));
+            Bitmap tempclose = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.CloseBtn.bmp")));
+            tempclose.MakeTransparent(Color.FromArgb(255, 0, 255));
             // Frames are 37 px wide, so the offsets are 0, 37 and 74. A wider close bitmap needs
             // all three rectangles and the button size changed together.
-            btclose.NormalImage = temp4.Clone(new Rectangle(0, 0, 37, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btclose.MoveImage = temp4.Clone(new Rectangle(37, 0, 37, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btclose.DownImage = temp4.Clone(new Rectangle(74, 0, 37, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btclose.NormalImage = tempclose.Clone(new Rectangle(0, 0, 37, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btclose.MoveImage = tempclose.Clone(new Rectangle(37, 0, 37, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btclose.DownImage = tempclose.Clone(new Rectangle(74, 0, 37, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
             btclose.BackgroundImage = btclose.NormalImage;
 
             //最小化按钮
-            Bitmap temp3 = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.MinBtn.bmp")));
-            temp3.MakeTransparent(Color.FromArgb(255, 0, 255));
+            Bitmap tempmin = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.MinBtn.bmp")));
+            tempmin.MakeTransparent(Color.FromArgb(255, 0, 255));
             // The minimise frames are 31 px wide, at offsets 0, 31 and 62.
-            btmin.NormalImage = temp3.Clone(new Rectangle(0, 0, 31, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btmin.MoveImage = temp3.Clone(new Rectangle(31, 0, 31, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btmin.DownImage = temp3.Clone(new Rectangle(62, 0, 31, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btmin.NormalImage = tempmin.Clone(new Rectangle(0, 0, 31, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btmin.MoveImage = tempmin.Clone(new Rectangle(31, 0, 31, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btmin.DownImage = tempmin.Clone(new Rectangle(62, 0, 31, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
             btmin.BackgroundImage = btmin.NormalImage;
 
             //最大化按钮
-            Bitmap temp2 = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.MaxBtn.bmp")));
-            temp2.MakeTransparent(Color.FromArgb(255, 0, 255));
-            btmax.NormalImage = temp2.Clone(new Rectangle(0, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btmax.MoveImage = temp2.Clone(new Rectangle(32, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btmax.DownImage = temp2.Clone(new Rectangle(64, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            Bitmap tempmax = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.border.MaxBtn.bmp")));
+            tempmax.MakeTransparent(Color.FromArgb(255, 0, 255));
+            btmax.NormalImage = tempmax.Clone(new Rectangle(0, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btmax.MoveImage = tempmax.Clone(new Rectangle(32, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btmax.DownImage = tempmax.Clone(new Rectangle(64, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
             btmax.BackgroundImage = btmax.NormalImage;
 
             //还原按钮
-            Bitmap temp5 = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.button.RestrBtn.bmp")));
-            temp5.MakeTransparent(Color.FromArgb(255, 0, 255));
-            btres.NormalImage = temp5.Clone(new Rectangle(0, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btres.MoveImage = temp5.Clone(new Rectangle(32, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
-            btres.DownImage = temp5.Clone(new Rectangle(64, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            Bitmap tempres = new Bitmap(Bitmap.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("TALRONIX.Res.button.RestrBtn.bmp")));
+            tempres.MakeTransparent(Color.FromArgb(255, 0, 255));
+            btres.NormalImage = tempres.Clone(new Rectangle(0, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btres.MoveImage = tempres.Clone(new Rectangle(32, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            btres.DownImage = tempres.Clone(new Rectangle(64, 0, 32, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
             btres.BackgroundImage = btres.NormalImage;
 
             // This replaces the whole window style with only the system-menu and minimise-box
