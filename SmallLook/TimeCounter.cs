@@ -301,9 +301,7 @@ namespace SmallLook
                     XmlNodeList nodes = XmlHelper.QueryNodePathList(xml, "//year[@value='" + year + "']/month");
                     for (int j = 0; j < nodes.Count; j++)
                     {
-                        // Despite its name, this variable sums hours, since each length in seconds
-                        // is divided by 3600.
-                        double minute = 0;
+                        double hour = 0;
                         String month = nodes[j].Attributes[0].Value;
                         XmlNodeList days = XmlHelper.QueryNodePathList(xml, "//year[@value='" + year + "']/month[@value='" + month + "']/day");
                         for (int k = 0; k < days.Count; k++)
@@ -316,20 +314,20 @@ namespace SmallLook
                             {
                                 for (int n = 0; n < items.Count - 1; n++)
                                 {
-                                    minute += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
                                 }
                             }
                             else
                             {
                                 for (int n = 0; n < items.Count; n++)
                                 {
-                                    minute += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
                                 }
                             }
 
                         }
                         // One entry is added per month element, even when that month has no days.
-                        list.Add(minute);
+                        list.Add(hour);
                     }
                 }
                 return list;
@@ -388,7 +386,7 @@ namespace SmallLook
                     return null;
                 for (int i = 0; i < nodeList.Count; i++)
                 {
-                    double two = 0;
+                    double hour = 0;
                     String year = nodeList[i].Attributes[0].Value;
                     XmlNodeList nodes = XmlHelper.QueryNodePathList(xml, "//year[@value='" + year + "']/month");
                     for (int j = 0; j < nodes.Count; j++)
@@ -405,19 +403,19 @@ namespace SmallLook
                             {
                                 for (int n = 0; n < items.Count; n++)
                                 {
-                                    two += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
                                 }
                             }
                             else
                             {
                                 for (int n = 0; n < items.Count - 1; n++)
                                 {
-                                    two += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
                                 }
                             }
                         }
                     }
-                    list.Add(two);
+                    list.Add(hour);
                 }
                 return list;
             }

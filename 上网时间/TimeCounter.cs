@@ -108,8 +108,8 @@ namespace 上网时间
                     {
                         // Seconds are divided by 60, so each entry is a session length in minutes.
                         // For example, 90 seconds gives 1.5.
-                        double node = double.Parse(nodelist[i].LastChild.InnerText.ToString()) / 60;
-                        list.Add(node);
+                        double min = double.Parse(nodelist[i].LastChild.InnerText.ToString()) / 60;
+                        list.Add(min);
                     }
                 }
                 else
@@ -118,8 +118,8 @@ namespace 上网时间
                     // returns an empty list.
                     for (int i = 0; i < nodelist.Count - 1; i++)
                     {
-                        double node = double.Parse(nodelist[i].LastChild.InnerText.ToString()) / 60;
-                        list.Add(node);
+                        double min = double.Parse(nodelist[i].LastChild.InnerText.ToString()) / 60;
+                        list.Add(min);
                     }
                 }
                 return list;
@@ -163,8 +163,8 @@ namespace 上网时间
                     // is listed, including the one still running.
                     DateTime time = DateTime.Parse(nodelist[i].FirstChild.InnerText.ToString());
                     // The parts are not zero-padded, so 9:05:03 is shown as "9:5:3".
-                    string node = time.Hour + ":" + time.Minute + ":" + time.Second;
-                    list.Add(node);
+                    string name = time.Hour + ":" + time.Minute + ":" + time.Second;
+                    list.Add(name);
                 }
                 return list;
             }
