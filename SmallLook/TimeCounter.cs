@@ -110,7 +110,7 @@ namespace SmallLook
                 {
                     for (int i = 0; i < nodeList.Count; i++)
                     {
-                        double min = double.Parse(nodeList[i].LastChild.InnerText.ToString()) / 60.0;
+                        double min = double.Parse(nodeList[i].LastChild.InnerText) / 60.0;
                         list.Add(min);
                     }
                 }
@@ -121,7 +121,7 @@ namespace SmallLook
                     // list is one shorter than the item count.
                     for (int i = 0; i < nodeList.Count - 1; i++)
                     {
-                        double min = double.Parse(nodeList[i].LastChild.InnerText.ToString()) / 60.0;
+                        double min = double.Parse(nodeList[i].LastChild.InnerText) / 60.0;
                         list.Add(min);
                     }
                 }
@@ -161,7 +161,7 @@ namespace SmallLook
                 {
                     // The first child of each item holds the session start time, which is shown as
                     // hour:minute:second without zero padding, for example 9:5:3.
-                    DateTime temp = DateTime.Parse(nodeList[i].FirstChild.InnerText.ToString());
+                    DateTime temp = DateTime.Parse(nodeList[i].FirstChild.InnerText);
                     String name = temp.Hour + ":" + temp.Minute + ":" + temp.Second;
                     list.Add(name);
 
@@ -314,14 +314,14 @@ namespace SmallLook
                             {
                                 for (int n = 0; n < items.Count - 1; n++)
                                 {
-                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText) / 3600.0;
                                 }
                             }
                             else
                             {
                                 for (int n = 0; n < items.Count; n++)
                                 {
-                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText) / 3600.0;
                                 }
                             }
 
@@ -403,14 +403,14 @@ namespace SmallLook
                             {
                                 for (int n = 0; n < items.Count; n++)
                                 {
-                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText) / 3600.0;
                                 }
                             }
                             else
                             {
                                 for (int n = 0; n < items.Count - 1; n++)
                                 {
-                                    hour += double.Parse(items[n].LastChild.InnerText.ToString()) / 3600.0;
+                                    hour += double.Parse(items[n].LastChild.InnerText) / 3600.0;
                                 }
                             }
                         }
@@ -515,7 +515,7 @@ namespace SmallLook
                     {
                         for (int j = 0; j < nodes.Count; j++)
                         {
-                            hour += double.Parse(nodes[j].LastChild.InnerText.ToString()) / 3600.0;
+                            hour += double.Parse(nodes[j].LastChild.InnerText) / 3600.0;
                         }
                     }
                     else
@@ -524,7 +524,7 @@ namespace SmallLook
                         // finished sessions only.
                         for (int j = 0; j < nodes.Count - 1; j++)
                         {
-                            hour += double.Parse(nodes[j].LastChild.InnerText.ToString()) / 3600.0;
+                            hour += double.Parse(nodes[j].LastChild.InnerText) / 3600.0;
                         }
                     }
                     list.Add(hour);

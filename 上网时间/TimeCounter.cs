@@ -108,7 +108,7 @@ namespace 上网时间
                     {
                         // Seconds are divided by 60, so each entry is a session length in minutes.
                         // For example, 90 seconds gives 1.5.
-                        double min = double.Parse(nodelist[i].LastChild.InnerText.ToString()) / 60;
+                        double min = double.Parse(nodelist[i].LastChild.InnerText) / 60;
                         list.Add(min);
                     }
                 }
@@ -118,7 +118,7 @@ namespace 上网时间
                     // returns an empty list.
                     for (int i = 0; i < nodelist.Count - 1; i++)
                     {
-                        double min = double.Parse(nodelist[i].LastChild.InnerText.ToString()) / 60;
+                        double min = double.Parse(nodelist[i].LastChild.InnerText) / 60;
                         list.Add(min);
                     }
                 }
@@ -161,7 +161,7 @@ namespace 上网时间
                 {
                     // The first child of each item is read as the session's start time. Every item
                     // is listed, including the one still running.
-                    DateTime time = DateTime.Parse(nodelist[i].FirstChild.InnerText.ToString());
+                    DateTime time = DateTime.Parse(nodelist[i].FirstChild.InnerText);
                     // The parts are not zero-padded, so 9:05:03 is shown as "9:5:3".
                     string name = time.Hour + ":" + time.Minute + ":" + time.Second;
                     list.Add(name);
@@ -301,14 +301,14 @@ namespace 上网时间
                                 for (int n = 0; n < itemlist.Count - 1; n++)
                                 {
                                     // Lengths are added in hours, so 5400 seconds adds 1.5.
-                                    total += double.Parse(itemlist[n].LastChild.InnerText.ToString()) / 3600;
+                                    total += double.Parse(itemlist[n].LastChild.InnerText) / 3600;
                                 }
                             }
                             else
                             {//正常的天数
                                 for (int n = 0; n < itemlist.Count; n++)
                                 {
-                                    total += double.Parse(itemlist[n].LastChild.InnerText.ToString()) / 3600;
+                                    total += double.Parse(itemlist[n].LastChild.InnerText) / 3600;
                                 }
                             }
                         }
@@ -400,14 +400,14 @@ namespace 上网时间
                             {
                                 for (int n = 0; n < itemlist.Count; n++)
                                 {
-                                    total += double.Parse(itemlist[n].LastChild.InnerText.ToString()) / 3600;
+                                    total += double.Parse(itemlist[n].LastChild.InnerText) / 3600;
                                 }
                             }
                             else
                             {
                                 for (int n = 0; n < itemlist.Count - 1; n++)
                                 {
-                                    total += double.Parse(itemlist[n].LastChild.InnerText.ToString()) / 3600;
+                                    total += double.Parse(itemlist[n].LastChild.InnerText) / 3600;
                                 }
                             }
                         }
@@ -511,14 +511,14 @@ namespace 上网时间
                     {
                         for (int i = 0; i < itemlist.Count; i++)
                         {
-                            total += double.Parse(itemlist[i].LastChild.InnerText.ToString()) / 3600;
+                            total += double.Parse(itemlist[i].LastChild.InnerText) / 3600;
                         }
                     }
                     else
                     {
                         for (int i = 0; i < itemlist.Count - 1; i++)
                         {
-                            total += double.Parse(itemlist[i].LastChild.InnerText.ToString()) / 3600;
+                            total += double.Parse(itemlist[i].LastChild.InnerText) / 3600;
                         }
                     }
                     // One value is added per day element, and it lines up by index with
