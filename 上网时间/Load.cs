@@ -26,8 +26,8 @@ namespace 上网时间
         Thread t;
         string currentDirectory = Application.StartupPath;
         /// <summary>
-        /// Same fixed path as the local in prepare() and the one ShowNetMessage reads; a change
-        /// here must be made in all of them.
+        /// Same fixed path as the one MainFrm and ShowNetMessage read; a change here must be made
+        /// in all of them.
         /// </summary>
         string dataPath = @"c:\windows\system32\JaldaRelData.xml";
 
@@ -125,15 +125,14 @@ namespace 上网时间
 
             //---------------------------------
             this.Invoke(changeprobar, 2);
-            string path = @"c:\windows\system32\JaldaRelData.xml";
             this.Invoke(changetext, "正在检查数据文件...");
             System.Threading.Thread.Sleep(500);
             // A missing data file is created with only a root element, which lets the later Load
             // and XPath queries run on an empty document.
-            if (!System.IO.File.Exists(path))
+            if (!System.IO.File.Exists(dataPath))
             {
                 XmlDocument doc = XmlHelper.CreateXml("JaldaRel");
-                XmlHelper.Save(doc, path);
+                XmlHelper.Save(doc, dataPath);
             }
             // A pending UpdateNew.exe replaces Update.exe. Delete goes first because File.Move
             // throws when the target already exists.
