@@ -478,8 +478,8 @@ namespace 上网时间
                 // The last startinfo of today is the current run, so it has no stored length; its
                 // span runs from its first child's start time up to now. For example, a start at
                 // 9:00:00 read at 9:30:15 adds 1815 seconds to the closed runs before it.
-                TimeSpan ts2 = DateTime.Now - DateTime.Parse(nodelist[nodelist.Count - 1].FirstChild.InnerText);
-                totalSeconds += (int)ts2.TotalSeconds;
+                TimeSpan ts = DateTime.Now - DateTime.Parse(nodelist[nodelist.Count - 1].FirstChild.InnerText);
+                totalSeconds += (int)ts.TotalSeconds;
                 return totalSeconds;
             }
             catch (Exception)
